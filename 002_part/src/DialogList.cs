@@ -242,7 +242,7 @@ public class DialogList : MonoBehaviour
 		}
 	}
 	
-	void OnDestory()
+	void OnDestroy()
 	{
 		if(instance == this)
 		{

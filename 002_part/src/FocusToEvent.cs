@@ -20,7 +20,7 @@ public class FocusToEvent : MonoBehaviour {
         EventManager.AddEventListener("InteractiveCamera-Blur", OnBlur, gameObject);
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         EventManager.RemoveEventListener("InteractiveCamera-Focus", OnFocus, gameObject);
         EventManager.RemoveEventListener("InteractiveCamera-Blur", OnBlur, gameObject);

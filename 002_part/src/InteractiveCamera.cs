@@ -213,7 +213,7 @@ public class InteractiveCamera : MonoBehaviour {
 
 	}
 
-	void Destroy(){
+	void OnDestroy(){
 		uiCameras.Remove(this);
 
 		SS.EventManager.RemoveEventListener ("Inventory-Disable", OnInventoryDisable);

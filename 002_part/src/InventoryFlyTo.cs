@@ -28,11 +28,11 @@ public class InventoryFlyTo : MonoBehaviour
 
 			Vector3 offset = Vector3.down * 0.1f;
 
-			while((srcObj.transform.position - targetObj.transform.position + offset).magnitude > 0.1f)
+			while((srcObj.transform.position - targetObj.transform.position - offset).magnitude > 0.1f)
 			{
 				// Hides the object inside 0.2 units. It keeps moving while hidden until it is
 				// within 0.1.
-				if((srcObj.transform.position - targetObj.transform.position + offset).magnitude < 0.2f)
+				if((srcObj.transform.position - targetObj.transform.position - offset).magnitude < 0.2f)
 				{
 					srcObj.SetActive(false);
 				}

@@ -28,7 +28,7 @@ public class UseVR : MonoBehaviour {
         SS.EventManager.AddEventListener("UseVR", OnEvent);
     }
 
-	void OnDestory() {
+	void OnDestroy() {
         SS.EventManager.RemoveEventListener("UseVR", OnEvent);
     }
 
@@ -40,6 +40,9 @@ public class UseVR : MonoBehaviour {
 	}
 
 	void Enable(Camera cam, bool enable) {
+		if (cam != null) {
+			cam.enabled = enable;
+		}
 	}
 
 	void OnEnable() {
