@@ -93,6 +93,10 @@ namespace UnityEngine
         }
 
         /// <summary>Stand-in: an asset an editor would have made, under its Resources path.</summary>
-        public static void Add(string path, Object asset) { assets[path] = asset; }
+        public static void Add(string path, Object asset)
+        {
+            Serializer.FillDefaults(asset, 0);
+            assets[path] = asset;
+        }
     }
 }

@@ -62,8 +62,8 @@ namespace UnityEngine
             T component = (T)Activator.CreateInstance(typeof(T), true);
             component.gameObject = this;
             components.Add(component);
-            Serializer.FillDefaults(component, 0);
             if (serialized != null) serialized(component);
+            Serializer.FillDefaults(component, 0);
             PlayerLoop.Added(component);
             return component;
         }
@@ -166,8 +166,9 @@ namespace UnityEngine
     static class Serializer
     {
         /// <summary>
-        /// What Unity's serializer gives a new object: each null public or [SerializeField] string
-        /// becomes "", each array an empty one, and each [Serializable] plain class a filled instance.
+        /// What Unity's serializer gives an object: each null public or [SerializeField] string
+        /// becomes "", each array an empty one, and each [Serializable] plain class, held or in an
+        /// array, a filled instance.
         /// </summary>
         internal static void FillDefaults(object target, int depth)
         {
@@ -176,19 +177,26 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(target) != null) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                     Type ft = f.FieldType;
-                    if (ft == typeof(string)) f.SetValue(target, string.Empty);
-                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsClass && (ft.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Object).IsAssignableFrom(ft)
-                        && !typeof(Delegate).IsAssignableFrom(ft) && !(ft.Namespace ?? "").StartsWith("System") && ft.GetConstructor(Type.EmptyTypes) != null)
+                    object value = f.GetValue(target);
+                    if (value == null && ft == typeof(string)) f.SetValue(target, string.Empty);
+                    else if (value == null && ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (IsPlainSerializable(ft))
                     {
-                        object value = Activator.CreateInstance(ft);
+                        if (value == null) f.SetValue(target, value = Activator.CreateInstance(ft));
                         FillDefaults(value, depth + 1);
-                        f.SetValue(target, value);
                     }
+                    else if (ft.IsArray && IsPlainSerializable(ft.GetElementType()))
+                        foreach (object element in (Array)value) if (element != null) FillDefaults(element, depth + 1);
                 }
             }
+        }
+
+        static bool IsPlainSerializable(Type t)
+        {
+            return t.IsClass && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Object).IsAssignableFrom(t)
+                && !typeof(Delegate).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System") && t.GetConstructor(Type.EmptyTypes) != null;
         }
     }
 
