@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.CrashLog;
 using Xunit;
@@ -98,7 +99,7 @@ public class FlowTests : Scene
         Assert.Equal(new[] { "Splash-Done" }, heard);
     }
 
-    static void Levels(System.Collections.Generic.List<string> built)
+    static void Levels(List<string> built)
     {
         Application.levels.AddRange(new[] { "Entry", "MainMenu", "LookHere", "Stage01" });
         Application.levelBuilder = name => { built.Add(name); Obj("Level-" + name); };
@@ -107,7 +108,7 @@ public class FlowTests : Scene
     [Fact]
     public void LoadLevelFadesLoadsByNameAndKeepsDontDestroyOnLoad()
     {
-        var built = new System.Collections.Generic.List<string>();
+        var built = new List<string>();
         Levels(built);
         Listen("Loaded");
         UseVR.useVR = true;
@@ -137,7 +138,7 @@ public class FlowTests : Scene
     [Fact]
     public void LoadLevelByIndexNextOrCurrentAdditiveOrNot()
     {
-        var built = new System.Collections.Generic.List<string>();
+        var built = new List<string>();
         Levels(built);
         Listen("Loaded");
         GameObject loader = Obj("Loader");

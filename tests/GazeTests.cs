@@ -99,6 +99,7 @@ public class GazeTests : Scene
         Assert.InRange(Vector3.Distance(start, root.position), 0.69f, 0.71f);
         Run(1.5f);
         Near(box.transform.position, root.position);
+        Near(Vector3.down * 0.5f, cam.transform.localPosition);
         Assert.Equal(new[] { "Wall Focus", "Wall Blur", "Wall Focus" }, heard);
         Assert.False(boxCollider.enabled);
 
@@ -109,6 +110,7 @@ public class GazeTests : Scene
         Assert.False(AutoCrouch.isCrouch);
         Run(3);
         Near(new Vector3(0, 1.6f, 0), root.position);
+        Near(Vector3.zero, cam.transform.localPosition);
     }
 
     [Fact]

@@ -93,6 +93,7 @@ public abstract class Scene : System.IDisposable
         Renderer circle = Obj("Circle", position + Vector3.forward, cam).AddComponent<Renderer>();
         circle.transform.localScale = Vector3.one * 0.1f;
         cam.AddComponent<Camera>();
+        cam.AddComponent<AutoCrouch>();
         return cam.AddComponent<InteractiveCamera>(c => { c.detectLayer = 1 << GazeLayer; c.crosshair = crosshair; c.focusCircle = circle; });
     }
 
