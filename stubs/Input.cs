@@ -49,6 +49,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            EndFrame();
             Array.Clear(held, 0, 3);
             mousePosition = Vector3.zero;
         }

@@ -13,9 +13,9 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>> invokes = new List<KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>>();
+        static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Object> doomed = new List<Object>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         internal static int frameCount;
 
         /// <summary>
@@ -33,11 +33,11 @@ namespace UnityEngine
                 if (mb.started && Runs(mb)) Send(mb, "Update");
             foreach (Coroutine co in coroutines.ToArray())
                 if (co.Ready()) co.Step();
-            foreach (var call in invokes.ToArray())
+            foreach (Invocation call in invokes.ToArray())
             {
-                if (call.Key > Time.time) continue;
+                if (call.time > Time.time) continue;
                 invokes.Remove(call);
-                if (!call.Value.Key.destroyed) Send(call.Value.Key, call.Value.Value);
+                if (!call.owner.destroyed) Send(call.owner, call.methodName);
             }
             GUILayout.drawn.Clear();
             foreach (MonoBehaviour mb in behaviours.ToArray())
@@ -57,7 +57,6 @@ namespace UnityEngine
             invokes.Clear();
             Time.time = Time.deltaTime = 0;
             Application.Reset();
-            Input.EndFrame();
             Input.Reset();
             GUILayout.drawn.Clear();
             AudioSource.clipsPlayedAtPoint.Clear();
@@ -97,6 +96,13 @@ namespace UnityEngine
             }
         }
 
+        static void SendDisable(MonoBehaviour mb)
+        {
+            if (!mb.enableSent) return;
+            mb.enableSent = false;
+            Send(mb, "OnDisable");
+        }
+
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
             foreach (Component c in go.components.ToArray())
@@ -107,7 +113,7 @@ namespace UnityEngine
                 else if (nowActive) EnabledChanged(mb);
                 else
                 {
-                    if (mb.enableSent) { mb.enableSent = false; Send(mb, "OnDisable"); }
+                    SendDisable(mb);
                     StopCoroutines(mb);
                 }
             }
@@ -135,7 +141,7 @@ namespace UnityEngine
             MonoBehaviour mb = obj as MonoBehaviour;
             if ((object)mb != null)
             {
-                if (mb.enableSent) { mb.enableSent = false; Send(mb, "OnDisable"); }
+                SendDisable(mb);
                 if (mb.awoken) Send(mb, "OnDestroy");
                 StopCoroutines(mb);
                 behaviours.Remove(mb);
@@ -157,7 +163,7 @@ namespace UnityEngine
 
         static MethodInfo Find(Type type, string methodName, bool withValue)
         {
-            string key = type.FullName + "." + methodName + withValue;
+            var key = (type, methodName, withValue);
             MethodInfo found;
             if (methods.TryGetValue(key, out found)) return found;
             for (Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -193,7 +199,14 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string methodName, float delay)
         {
-            invokes.Add(new KeyValuePair<float, KeyValuePair<MonoBehaviour, string>>(Time.time + delay, new KeyValuePair<MonoBehaviour, string>(owner, methodName)));
+            invokes.Add(new Invocation { owner = owner, methodName = methodName, time = Time.time + delay });
+        }
+
+        sealed class Invocation
+        {
+            internal MonoBehaviour owner;
+            internal string methodName;
+            internal float time;
         }
     }
 
