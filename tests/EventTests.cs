@@ -141,6 +141,12 @@ public class EventTests : Scene
         Run(1);
         Near(-Vector3.right, wheel.transform.forward);
         Assert.Equal(3, heard.Count);
+        Add<ContinuousRotationToEvent>("Free", c => { c.eventID = "Free"; c.rotationObject = wheel; c.rotationAngleVelocity = 90; c.doEvent = Events("Click"); });
+        Send("Free");
+        Run(1);
+        Send("Free", false);
+        Run(1);
+        Assert.Equal(3, heard.Count);
     }
 
     [Fact]

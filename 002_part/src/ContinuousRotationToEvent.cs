@@ -46,11 +46,12 @@ public class ContinuousRotationToEvent : EventListener
         {
             // When stopped mid-gap, past the halfway point it finishes to the next gap, and
             // otherwise it rewinds to 0. With a gap of 90, 50 goes forward and 30 goes back.
-            if (curGap >= Mathf.Abs(rotationAngleGap) * 0.5f)
+            // A gap of 0 has nothing to finish or rewind, so it just stops.
+            if (Mathf.Abs(rotationAngleGap) > 0f && curGap >= Mathf.Abs(rotationAngleGap) * 0.5f)
             {
                 Forward();
             }
-            else if (curGap > 0f)
+            else if (Mathf.Abs(rotationAngleGap) > 0f && curGap > 0f)
             {
                 Back();
             }

@@ -107,8 +107,8 @@ public class DialogList : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Resets every flag, so the same serialized entry can be queued again by a later
-		/// CreateDialog.
+		/// Resets the run's flags, so the same serialized entry can be queued again by a later
+		/// CreateDialog. Head and tail stay, as a second queued run of the sequence shares them.
 		/// </summary>
 		public void Leave()
 		{
@@ -127,8 +127,6 @@ public class DialogList : MonoBehaviour
 
 			isInit = false;
 			isClose = false;
-			isHead = false;
-			isTail = false;
 			timer = 0.0f;
 		}
 	}
