@@ -70,7 +70,7 @@ public static class InventorySystem {
 				index ++;
 			}
 		}
-		for (; index < 10; index ++) {
+		for (; index < uiItems.Length; index ++) {
 			if(uiItems[index] != null){
 				uiItems[index].SetTexture(null, string.Empty);
 			}

@@ -31,7 +31,7 @@ public class SplashImage : MonoBehaviour {
 		if (nextLogo != null && GetComponent<GUITexture>() != null && nextLogo != null) {
 			GetComponent<GUITexture>().texture = nextLogo;
 			//保持比例并保证能在全屏中展示
-			float whRatio = (float)nextLogo.height / (float)nextLogo.width;
+			float whRatio = (float)nextLogo.height / nextLogo.width;
 			float h = Screen.height * 0.5f;
 			float w = h / whRatio;
 			if (w > Screen.width) {
